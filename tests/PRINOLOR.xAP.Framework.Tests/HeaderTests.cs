@@ -149,6 +149,9 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.Equal("1", header.RawHop);
             Assert.NotEqual(0, header.CompareTo(Heartbeat()));
             Assert.Throws<ArgumentException>(() => header.CompareTo("xap-header"));
+
+            xAPHeader filter = Filter("class", "xAPBSC.event");
+            Assert.True(((xAPHeader)filter.Clone()).IsValid());
         }
 
         [Fact]

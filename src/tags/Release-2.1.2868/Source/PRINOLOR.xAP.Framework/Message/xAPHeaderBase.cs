@@ -66,6 +66,7 @@ namespace PRINOLOR.xAP.Framework.Message
 			{
 				throw new ArgumentNullException("rhs");
 			}
+			HeaderCompleteness = rhs.HeaderCompleteness;
 		}
 
 		/// <summary>
