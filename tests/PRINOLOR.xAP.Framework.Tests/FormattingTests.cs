@@ -15,6 +15,7 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.False(general.TerminateLastLine);
             Assert.False(general.HexOutput);
             Assert.Equal(Environment.NewLine, xAPMessageFormatInfo.ConstructFormatInfoFromFormatString(null, null).EndOfLine);
+            Assert.Equal(Environment.NewLine, xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("", null).EndOfLine);
 
             Assert.Equal(0, xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("D", null).IndentSize);
 
@@ -31,17 +32,18 @@ namespace PRINOLOR.xAP.Framework.Tests
         }
 
         [Fact]
-        public void ProviderHoldingFormatInfoIsUsedAndModifiedByTheLetter()
+        public void ProviderHoldingFormatInfoIsUsedAndTheLetterChangesOnlyACopy()
         {
             xAPMessageFormatInfo own = new xAPMessageFormatInfo("|", 2, true);
-            Assert.Same(own, xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("N", own));
-            Assert.Equal("|", own.EndOfLine);
-            Assert.Equal("  ", own.Indent);
+            Assert.Same(own, xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("", own));
+            Assert.Equal("|", xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("N", own).EndOfLine);
 
-            xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("H", own);
-            Assert.True(own.HexOutput);
-            xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("D", own);
-            Assert.Equal(0, own.IndentSize);
+            Assert.True(xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("H", own).HexOutput);
+            xAPMessageFormatInfo detail = xAPMessageFormatInfo.ConstructFormatInfoFromFormatString("D", own);
+            Assert.Equal(0, detail.IndentSize);
+            Assert.Equal("|", detail.EndOfLine);
+            Assert.False(own.HexOutput);
+            Assert.Equal("  ", own.Indent);
         }
 
         [Fact]

@@ -62,7 +62,8 @@ namespace PRINOLOR.xAP.Framework.Tests
                 + "source=acme.lamp.hall" + nl + "target=acme.dimmer.*" + nl + "}", header.ToString());
 
             header.Add(xAPInfo.HEADER_KEYWORD_TYPE.TEST, "testing", new xAPASCIIValue("yes"));
-            Assert.EndsWith("target=acme.dimmer.*\ntesting=yes\n}\n", header.ToString("N"));
+            header.Add(xAPInfo.HEADER_KEYWORD_TYPE.TEST, "test", new xAPASCIIValue("on"));
+            Assert.EndsWith("target=acme.dimmer.*\ntesting=yes\ntest=on\n}\n", header.ToString("N"));
         }
 
         [Fact]
@@ -148,6 +149,10 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.Equal("acme.lamp.hall", header.RawSource);
             Assert.Equal("1", header.RawHop);
             Assert.NotEqual(0, header.CompareTo(Heartbeat()));
+            copy.Remove(xAPInfo.HEADER_KEYWORD_TYPE.TARGET);
+            copy.RawSource = "acme.lamp.hall";
+            Assert.True(header.CompareTo(copy) > 0);
+            Assert.True(copy.CompareTo(header) < 0);
             Assert.Throws<ArgumentException>(() => header.CompareTo("xap-header"));
 
             xAPHeader filter = Filter("class", "xAPBSC.event");
@@ -162,6 +167,8 @@ namespace PRINOLOR.xAP.Framework.Tests
             header.Remove(xAPInfo.HEADER_KEYWORD_TYPE.TARGET);
             Assert.False(header.Contains(xAPInfo.HEADER_KEYWORD_TYPE.TARGET));
             Assert.Null(header.Target);
+            Assert.Null(header.RawTarget);
+            Assert.Null(new xAPHeader(xAPHeaderBase.FILTERING.FILTERING).RawVersion);
 
             header.Add(xAPInfo.HEADER_KEYWORD_TYPE.TEST, "Test1", new xAPASCIIValue("on"));
             Assert.True(header.Contains(xAPInfo.HEADER_KEYWORD_TYPE.TEST, "test1"));

@@ -144,7 +144,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawVersion
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.VERSION).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.VERSION)?.Value; }
 			set 
 			{ 
 				xAPHeaderVersion version = new xAPHeaderVersion(value);
@@ -179,7 +179,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawHop
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.HOP).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.HOP)?.Value; }
 			set 
 			{ 
 				xAPHeaderHop hop = new xAPHeaderHop(value);
@@ -214,7 +214,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawUID
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.UID).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.UID)?.Value; }
 			set 
 			{ 
 				xAPHeaderUID uid = new xAPHeaderUID(value);
@@ -249,7 +249,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawSource
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.SOURCE).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.SOURCE)?.Value; }
 			set 
 			{ 
 				if( value == null )
@@ -304,7 +304,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawTarget
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.TARGET).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.TARGET)?.Value; }
 			set 
 			{ 
 				xAPTargetAddress targetaddress = new xAPTargetAddress(value);
@@ -344,7 +344,7 @@ namespace PRINOLOR.xAP.Framework.Message
 		///	</summary>
 		public string RawClass
 		{
-			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.CLASS).Value; }
+			get { return Get(xAPInfo.HEADER_KEYWORD_TYPE.CLASS)?.Value; }
 			set 
 			{ 
 				xAPHeaderClass xclass = new xAPHeaderClass(value);
@@ -874,13 +874,13 @@ namespace PRINOLOR.xAP.Framework.Message
 					valuename = (string)entry.Key;
 					value = (xAPPairValue)entry.Value;
 
-					int result = String.Compare(value.Value, rhs.Get(valuename).Value, true);
+					int result = String.Compare(value.Value, rhs.Get(valuename)?.Value, true);
 					if( 0 != result )
 					{
 						return result;
 					}
 				}
-				return 0;
+				return NaturalOrderKeys.Length.CompareTo(rhs.NaturalOrderKeys.Length);
 			}
 			else
 			{
@@ -930,7 +930,7 @@ namespace PRINOLOR.xAP.Framework.Message
 			{
 				if( keyword_info.IsPresentIn(hclass) )
 				{
-					if( this.Contains(keyword_info.HeaderKeywordType) )
+					if( keyword_info.HeaderKeywordType != xAPInfo.HEADER_KEYWORD_TYPE.TEST && this.Contains(keyword_info.HeaderKeywordType) )
 					{
 						xAPInfo.xAPHeaderKeywordNameInfo name_info;
 						name_info = xAPInfo.GetHeaderKeywordInfo(keyword_info.HeaderKeywordType );

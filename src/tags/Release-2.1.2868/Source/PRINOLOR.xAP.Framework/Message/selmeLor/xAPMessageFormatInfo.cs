@@ -147,7 +147,7 @@ namespace PRINOLOR.xAP.Framework.Message
             if (format_info == null)
             {
                 // If we don't have valid ft then go and look at the format itself to find a matching format
-                if (format == null || "dgG".IndexOf(format[0]) >= 0)
+                if (String.IsNullOrEmpty(format) || "dgG".IndexOf(format[0]) >= 0)
                 {
                     format_info = new xAPMessageFormatInfo();
                 }
@@ -175,8 +175,10 @@ namespace PRINOLOR.xAP.Framework.Message
                     format_info = new xAPMessageFormatInfo(); // point of last resort
                 }
             }
-            else if (format != null)  // Our format information was registered with the caller, look also to the format for other modifiers
+            else if (!String.IsNullOrEmpty(format))  // Our format information was registered with the caller, look also to the format for other modifiers
             {
+                // work on a copy, so that the caller's format information keeps its own settings
+                format_info = (xAPMessageFormatInfo)format_info.MemberwiseClone();
                 // just apply format differences. We dont do anything intelligent about the last line or the eol here
                 if (format[0] == 'D')
                 {
