@@ -45,7 +45,7 @@ namespace PRINOLOR.xAP.Framework.Tests
 
             xAPMessageBlock invalid = new xAPMessageBlock("input.state");
             invalid.Add("state", new xAPASCIIValue("on\noff"));
-            Assert.Throws<ArgumentException>(() => new xAPMessageBlockException("Bad block", invalid));
+            Assert.Equal("block", Assert.Throws<ArgumentException>(() => new xAPMessageBlockException("Bad block", invalid)).ParamName);
             Assert.Throws<ArgumentException>(() => new xAPMessageBlockFormatException("input.state", new xAPMessageBlock("")));
         }
 

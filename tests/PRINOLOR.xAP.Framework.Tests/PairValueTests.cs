@@ -19,6 +19,10 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.Equal(0, binary.CompareTo(new xAPBinaryValue(binary)));
             Assert.True(binary.CompareTo("0A1C00") < 0);
             Assert.Throws<ArgumentException>(() => binary.CompareTo(3));
+
+            Assert.True(binary.IsValid());
+            Assert.False(new xAPBinaryValue("0A1").IsValid());
+            Assert.False(new xAPBinaryValue("0G").IsValid());
         }
 
         [Fact]

@@ -56,6 +56,8 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.StartsWith("Error Message: Too short" + nl + nl, plain.ToString());
             Assert.Equal(when, plain.TimeStamp);
             Assert.Throws<FormatException>(() => new xAPInvalidMessageEventArgs("", "xap", sm_sender));
+            Assert.NotEqual(DateTime.MinValue, new xAPInvalidMessageEventArgs("Too short", "xap", null).TimeStamp);
+            Assert.NotEqual(DateTime.MinValue, new xAPInvalidMessageEventArgs(exc, "xap", null).TimeStamp);
         }
 
         [Fact]
@@ -73,6 +75,7 @@ namespace PRINOLOR.xAP.Framework.Tests
             Assert.Contains("PRINOLOR.xAP.Framework.xAPException: Truncated", args.ToString());
 
             Assert.Null(new xAPListenerErrorEventArgs(new xAPException("Nothing"), buffer, 0, sm_sender).Message);
+            Assert.Equal("raw_data", Assert.Throws<ArgumentNullException>(() => new xAPListenerErrorEventArgs(new xAPException("Nothing"), null, 0, sm_sender)).ParamName);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace PRINOLOR.xAP.Framework
                 throw new ArgumentNullException("block");
 
             if (!block.IsValid())
-                throw new ArgumentException("block", "Invalid message block");
+                throw new ArgumentException("Invalid message block", "block");
 
             m_block = block;
         }
@@ -63,7 +63,7 @@ namespace PRINOLOR.xAP.Framework
                 throw new ArgumentNullException("block");
 
             if (!block.IsValid())
-                throw new ArgumentException("block", "Invalid message block");
+                throw new ArgumentException("Invalid message block", "block");
 
             m_block = block;
         }
@@ -82,7 +82,7 @@ namespace PRINOLOR.xAP.Framework
                 throw new ArgumentNullException("block");
 
             if (!block.IsValid())
-                throw new ArgumentException("block", "Invalid message block");
+                throw new ArgumentException("Invalid message block", "block");
 
             m_block = block;
         }

@@ -81,7 +81,7 @@ namespace PRINOLOR.xAP.Framework.Message
 
         public override bool IsValid(IIsValidFailure reason)
         {
-            return true;
+            return IsValidMatch(reason, "([0-9A-Fa-f]{2})*", "hex digit pairs");
         }
 
         #endregion

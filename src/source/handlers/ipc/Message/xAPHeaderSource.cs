@@ -86,7 +86,7 @@ namespace PRINOLOR.xAP.Framework.Message
                 if (ea != null)
                 {
                     AssemblyName an = ea.GetName();
-                    return an.Name.Replace(' ','_');
+                    return an.Name.Replace(' ','_').Replace('.','_');
                 }
 
                 return DEFAULT_SOURCE_VENDOR;

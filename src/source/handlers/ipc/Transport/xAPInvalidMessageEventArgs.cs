@@ -35,6 +35,7 @@ namespace PRINOLOR.xAP.Framework.Transport
             m_exception = null;
             m_raw_message_text_received = raw_msg_text;
             m_error_text = error;
+            m_timestamp = DateTime.Now;
         }
 
         public xAPInvalidMessageEventArgs(string error, string raw_msg_text, IPEndPoint from_ip_ep, DateTime timestamp)
@@ -59,6 +60,7 @@ namespace PRINOLOR.xAP.Framework.Transport
 
             m_exception = e;
             m_raw_message_text_received = raw_msg_text;
+            m_timestamp = DateTime.Now;
         }
 
         public xAPInvalidMessageEventArgs(Exception e, string raw_msg_text, IPEndPoint from_ip_ep, DateTime timestamp)

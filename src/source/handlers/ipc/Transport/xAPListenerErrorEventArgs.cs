@@ -62,7 +62,7 @@ namespace PRINOLOR.xAP.Framework.Transport
                 throw new ArgumentNullException("e");
 
             if (raw_data == null)
-                throw new ArgumentNullException("msg");
+                throw new ArgumentNullException("raw_data");
 
             if (bytes_received < 0)
                 throw new ArgumentOutOfRangeException("bytes_received", bytes_received, "bytes_received must be > 0");
