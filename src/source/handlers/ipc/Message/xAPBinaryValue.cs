@@ -59,8 +59,8 @@ namespace PRINOLOR.xAP.Framework.Message
 
         public byte GetAt(int index)
         {
-            string byteIndex = xAPEncoding.GetBinaryCodeAtIndex(this.Value, index);
-            return byte.Parse(byteIndex, System.Globalization.NumberStyles.AllowHexSpecifier);
+            string binaryCode = xAPEncoding.GetBinaryCodeAtIndex(this.Value, index);
+            return byte.Parse(binaryCode, System.Globalization.NumberStyles.AllowHexSpecifier);
         }
 
         #region ICloneable interfaces

@@ -664,8 +664,7 @@ namespace PRINOLOR.xAP.Framework.Message
 			xAPInfo.HEADER_KEYWORD_TYPE pair_type = xAPInfo.HEADER_KEYWORD_TYPE.INVALID_HEADER_PAIR_TYPE;
 			if( (entry.Key).GetType() == typeof(System.String) )
 			{
-				string temp = (string)entry.Key;
-				pair_type = xAPInfo.HeaderKeywordToType(temp);
+				pair_type = xAPInfo.HeaderKeywordToType((string)entry.Key);
 			}
 			else
 			{
@@ -677,10 +676,7 @@ namespace PRINOLOR.xAP.Framework.Message
 
 		private xAPInfo.HEADER_KEYWORD_TYPE GetKeywordType( string keyword )
 		{
-			xAPInfo.HEADER_KEYWORD_TYPE pair_type = xAPInfo.HEADER_KEYWORD_TYPE.INVALID_HEADER_PAIR_TYPE;
-			pair_type = xAPInfo.HeaderKeywordToType(keyword);
-
-			return pair_type;
+			return xAPInfo.HeaderKeywordToType(keyword);
 		}
 		#endregion
 
@@ -724,7 +720,7 @@ namespace PRINOLOR.xAP.Framework.Message
 					{
 						if( reason != null )
 						{
-							reason.SetReason(String.Format("The header contains an unrecognised field: {0}", (string)entry.Key));
+							reason.SetReason(String.Format("The header contains an unrecognised field: {0}", entry.Key));
 						}
 
 						return false;
@@ -746,7 +742,7 @@ namespace PRINOLOR.xAP.Framework.Message
 							{
 								xAPPairValue pair = Get(keyword_info.HeaderKeywordType);
 								
-								object value = Convert.ChangeType(pair.Value, keyword_info.FieldType);
+								Convert.ChangeType(pair.Value, keyword_info.FieldType);
 							}
 						}
 						catch( FormatException e )

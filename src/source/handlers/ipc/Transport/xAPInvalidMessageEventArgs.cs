@@ -89,7 +89,7 @@ namespace PRINOLOR.xAP.Framework.Transport
         {
             get
             {
-                return m_error_text; ;
+                return m_error_text;
             }
         }
 
